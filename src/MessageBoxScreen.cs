@@ -10,7 +10,7 @@ namespace PlatformerGSM
     /// Modal message over the current screen. It raises Accepted or Cancelled and then always
     /// closes itself.
     /// </summary>
-    class PopupScreen : GameScreen
+    class MessageBoxScreen : GameScreen
     {
 
         string message;
@@ -22,12 +22,12 @@ namespace PlatformerGSM
         public event EventHandler<PlayerIndexEventArgs> Cancelled;
 
         //Constructs a popup screen with a given messsage
-        public PopupScreen(string message)
+        public MessageBoxScreen(string message)
             : this(message, true)
         { }
 
         //Constructs a popup screen with the given message
-        public PopupScreen(string message, bool includeUsageText)
+        public MessageBoxScreen(string message, bool includeUsageText)
         {
             //Include usage text or not
 
