@@ -53,8 +53,7 @@ namespace PlatformerGSM
         /// </summary>
         void LoadHelpScreen(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new ControlsScreen(), null);
-            ScreenManager.AddScreen(new ControlsMenu(), null);
+            ScreenManager.AddScreen(new HelpScreen(), null);
         }
 
         void LoadHighScores(object sender, PlayerIndexEventArgs e)
