@@ -106,7 +106,7 @@ namespace PlatformerGSM
             velocity.X = movement * MoveSpeed;
             velocity.Y = Math.Min(velocity.Y + Gravity * elapsed, MaxFallSpeed);
 
-            float previousBottom = BoundingRectangle.Bottom;
+            float previousBottom = position.Y;
 
             position.X += velocity.X * elapsed;
             HandleCollisions(true, previousBottom);
@@ -122,11 +122,11 @@ namespace PlatformerGSM
         /// </summary>
         void HandleCollisions(bool horizontal, float previousBottom)
         {
-            Rectangle bounds = BoundingRectangle;
-            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
-            int rightTile = (int)Math.Ceiling((float)bounds.Right / Tile.Width) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
-            int bottomTile = (int)Math.Ceiling((float)bounds.Bottom / Tile.Height) - 1;
+            // Unrounded, so that gravity's half pixel a frame still meets the ground.
+            int leftTile = (int)Math.Floor((position.X - BoundsWidth / 2) / Tile.Width);
+            int rightTile = (int)Math.Ceiling((position.X + BoundsWidth / 2) / Tile.Width) - 1;
+            int topTile = (int)Math.Floor((position.Y - BoundsHeight) / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(position.Y / Tile.Height) - 1;
 
             for (int y = topTile; y <= bottomTile; ++y)
             {

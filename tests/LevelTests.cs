@@ -35,6 +35,34 @@ namespace PlatformerGSM.Tests
         }
 
         [Fact]
+        public void ThePlayerStands_IsStoppedByWalls_AndJumpsUpThroughAPlatformOntoIt()
+        {
+            Level level = fixture.LoadLevel(
+                "......",
+                "......",
+                "--....",
+                "......",
+                "1...#.",
+                "######");
+
+            for (int i = 0; i < 10; i++)
+            {
+                Run(level, 1.0 / 60);
+                Assert.True(level.Player.IsOnGround);
+            }
+
+            Run(level, 1, Keys.Right);
+            Assert.Equal(4 * Tile.Width - 11, level.Player.Position.X);
+            Run(level, 1, Keys.Left);
+            Assert.Equal(11, level.Player.Position.X);
+
+            Run(level, 1.0 / 60, Keys.Space);
+            Run(level, 1);
+            Assert.Equal(2 * Tile.Height, level.Player.Position.Y);
+            Assert.True(level.Player.IsOnGround);
+        }
+
+        [Fact]
         public void AWalkerTurnsAtAWallAndAtALedge()
         {
             Level level = fixture.LoadLevel(
