@@ -18,6 +18,11 @@ namespace PlatformerGSM.Tests
     /// </summary>
     public class GameFixture : IDisposable
     {
+        /// <summary>
+        /// A frame at 60 frames a second.
+        /// </summary>
+        internal static readonly GameTime Frame = new GameTime(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1.0 / 60));
+
         internal GSMGame Game;
         internal ScreenManager ScreenManager;
 

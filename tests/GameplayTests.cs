@@ -11,8 +11,6 @@ namespace PlatformerGSM.Tests
     [Collection("Game")]
     public class GameplayTests
     {
-        static readonly GameTime Frame = new GameTime(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1.0 / 60));
-
         GameFixture fixture;
 
         public GameplayTests(GameFixture fixture)
@@ -31,7 +29,7 @@ namespace PlatformerGSM.Tests
             for (int i = 0; i < seconds * 60; i++)
             {
                 gameplay.HandleInput(input);
-                gameplay.Update(Frame, false, false);
+                gameplay.Update(GameFixture.Frame, false, false);
             }
         }
 

@@ -13,8 +13,6 @@ namespace PlatformerGSM.Tests
     [Collection("Game")]
     public class LevelTests
     {
-        static readonly GameTime Frame = new GameTime(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1.0 / 60));
-
         GameFixture fixture;
 
         public LevelTests(GameFixture fixture)
@@ -26,7 +24,7 @@ namespace PlatformerGSM.Tests
         static void Run(Level level, double seconds, params Keys[] keys)
         {
             for (int i = 0; i < seconds * 60; i++)
-                level.Update(Frame, new KeyboardState(keys), new GamePadState());
+                level.Update(GameFixture.Frame, new KeyboardState(keys), new GamePadState());
         }
 
         static Enemy TheEnemy(Level level)
@@ -74,7 +72,7 @@ namespace PlatformerGSM.Tests
 
             for (int i = 0; i < 60 * 10; i++)
             {
-                enemy.Update(Frame);
+                enemy.Update(GameFixture.Frame);
                 minX = Math.Min(minX, enemy.Position.X);
                 maxX = Math.Max(maxX, enemy.Position.X);
             }
@@ -96,11 +94,11 @@ namespace PlatformerGSM.Tests
             Enemy enemy = TheEnemy(gap);
 
             for (int i = 0; i < 30; i++)
-                enemy.Update(Frame);
+                enemy.Update(GameFixture.Frame);
             Assert.Equal(64, enemy.Position.Y);
 
             for (int i = 0; i < 90; i++)
-                enemy.Update(Frame);
+                enemy.Update(GameFixture.Frame);
             Assert.True(enemy.Position.Y > 64);
 
             Level superJump = fixture.LoadLevel(
@@ -112,7 +110,7 @@ namespace PlatformerGSM.Tests
 
             for (int i = 0; i < 60; i++)
             {
-                enemy.Update(Frame);
+                enemy.Update(GameFixture.Frame);
                 minY = Math.Min(minY, enemy.Position.Y);
             }
             Assert.True(minY <= 64 - Tile.Height);
