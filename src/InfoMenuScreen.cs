@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 
 namespace PlatformerGSM
@@ -21,7 +22,7 @@ namespace PlatformerGSM
         protected override void OnCancel(PlayerIndex playerIndex)
         {
             GameScreen[] screens = ScreenManager.GetScreens();
-            screens[System.Array.IndexOf(screens, this) - 1].ExitScreen();
+            screens[Array.IndexOf(screens, this) - 1].ExitScreen();
 
             base.OnCancel(playerIndex);
         }

@@ -18,23 +18,23 @@ namespace EasyStorage
     }
 
     /// <summary>
-    /// Keeps each container as a folder under RootFolder. A save is written before SaveAsync
+    /// Keeps each container as a folder under the root folder. A save is written before SaveAsync
     /// returns, and Load calls back before it returns.
     /// </summary>
     public class FolderSaveDevice : IAsyncSaveDevice
     {
-        public string RootFolder { get; private set; }
+        string rootFolder;
 
         public FolderSaveDevice(string rootFolder)
         {
-            RootFolder = rootFolder;
+            this.rootFolder = rootFolder;
         }
 
         public bool IsReady { get { return true; } }
 
         public void SaveAsync(string containerName, string fileName, Action<Stream> saveAction)
         {
-            Directory.CreateDirectory(Path.Combine(RootFolder, containerName));
+            Directory.CreateDirectory(Path.Combine(rootFolder, containerName));
             using (Stream stream = File.Create(GetPath(containerName, fileName)))
             {
                 saveAction(stream);
@@ -56,7 +56,7 @@ namespace EasyStorage
 
         string GetPath(string containerName, string fileName)
         {
-            return Path.Combine(RootFolder, containerName, fileName);
+            return Path.Combine(rootFolder, containerName, fileName);
         }
     }
 }
