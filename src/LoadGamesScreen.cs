@@ -77,7 +77,10 @@ namespace PlatformerGSM
             {
                 if (File.Exists(screenshotPath + i + ".png"))
                 {
-                    gameSaves[i] = null;
+                    using (Stream stream = File.OpenRead(screenshotPath + i + ".png"))
+                    {
+                        gameSaves[i] = Texture2D.FromStream(graphicsDevice, stream);
+                    }
                 }
             }
 

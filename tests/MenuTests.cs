@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using PlatformerGSM;
 using Xunit;
@@ -88,8 +89,11 @@ namespace PlatformerGSM.Tests
         }
 
         [Fact]
-        public void LoadGameListsTheFilledSlots_YClearsOne_AndAChosenOneIsPlayed()
+        public void LoadGameListsTheFilledSlots_ShowsASlotsScreenshot_YClearsOne_AndAChosenOneIsPlayed()
         {
+            using (Texture2D screenshot = new Texture2D(fixture.Game.GraphicsDevice, 4, 4))
+            using (Stream stream = File.Create("2.png"))
+                screenshot.SaveAsPng(stream, 4, 4);
             GSMGame.SavedFiles = new StoredData();
             GSMGame.SavedFiles.SavedGames = new[]
             {
@@ -104,6 +108,8 @@ namespace PlatformerGSM.Tests
             List<MenuEntry> entries = GameFixture.Field<List<MenuEntry>>(loadGames, "menuEntries");
             Assert.False(entries[0].Enabled);
             Assert.True(entries[1].IsSelected);
+            Texture2D[] screenshots = GameFixture.Field<Texture2D[]>(loadGames, "gameSaves");
+            Assert.Equal(new[] { false, false, true }, screenshots.Select(t => t != null).ToArray());
 
             loadGames.HandleInput(GameFixture.Press(Keys.Down));
             fixture.Step(0.01);
@@ -111,6 +117,7 @@ namespace PlatformerGSM.Tests
             loadGames.HandleInput(GameFixture.Press(Keys.Y));
             Assert.Equal("Save Deleted", Message(fixture.TopScreen));
             Assert.False(entries[2].Enabled);
+            Assert.False(File.Exists("2.png"));
             Assert.Equal(string.Empty, StoredData.Load("StoredData.xml").SavedGames[2].LevelName);
 
             // Up passes the cleared slot to reach the first.
