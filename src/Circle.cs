@@ -31,8 +31,8 @@ namespace PlatformerGSM
             Vector2 direction = Center - v;     //calculate direction vector
             float distanceSquared = direction.LengthSquared();      // our length to check if there is an intersection
 
-            // A centre inside or on the rectangle gives zero distance and reports no intersection.
-            if (((distanceSquared > 0) && (distanceSquared < Radius * Radius)))
+            // A centre inside or on the rectangle gives zero distance, which also intersects.
+            if (distanceSquared < Radius * Radius)
             {
                 return true;
             }

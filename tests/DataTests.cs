@@ -55,8 +55,8 @@ namespace PlatformerGSM.Tests
         [Theory]
         [InlineData(10, 10, true)]      // Near a corner
         [InlineData(30, 30, false)]     // Far
-        [InlineData(2, 2, false)]       // Centre inside the rectangle
-        public void CircleIntersectsARectangleOnlyFromOutside(float x, float y, bool expected)
+        [InlineData(2, 2, true)]        // Centre inside the rectangle
+        public void CircleIntersectsARectangleItReachesOrCovers(float x, float y, bool expected)
         {
             Assert.Equal(expected, new Circle(new Vector2(x, y), 8).Intersects(new Rectangle(0, 0, 5, 5)));
         }
