@@ -56,21 +56,23 @@ namespace PlatformerGSM
         public void Save(string filename)
         {
             // File.Create replaces any existing file with this name.
-            Stream stream = File.Create(filename);
-            XmlSerializer serializer = new XmlSerializer(typeof(GSMGameSettings));
-            serializer.Serialize(stream, this);
-            stream.Close();
+            using (Stream stream = File.Create(filename))
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(GSMGameSettings));
+                serializer.Serialize(stream, this);
+            }
         }
 
         public static GSMGameSettings Load(string filename)
         {
             // Load throws if the file is missing or the XML doesn't match this class, so callers
             // must handle that.
-            Stream stream = File.OpenRead(filename);
-            XmlSerializer serializer = new XmlSerializer(typeof(GSMGameSettings));
-            GSMGameSettings obj = (GSMGameSettings)serializer.Deserialize(stream);
-            stream.Close();
-            return obj;
+            using (Stream stream = File.OpenRead(filename))
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(GSMGameSettings));
+                GSMGameSettings obj = (GSMGameSettings)serializer.Deserialize(stream);
+                return obj;
+            }
         }
     }
 }

@@ -55,20 +55,22 @@ namespace PlatformerGSM
         public void Save(string filename)
         {
             // Overwrites the whole file, replacing every earlier snapshot.
-            Stream stream = File.Create(filename);
-            XmlSerializer serializer = new XmlSerializer(typeof(StoredData));
-            serializer.Serialize(stream, this);
-            stream.Close();
+            using (Stream stream = File.Create(filename))
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(StoredData));
+                serializer.Serialize(stream, this);
+            }
         }
 
         public static StoredData Load(string filename)
         {
             // Throws on a missing file or malformed XML; nothing here supplies a default.
-            Stream stream = File.OpenRead(filename);
-            XmlSerializer serializer = new XmlSerializer(typeof(StoredData));
-            StoredData obj = (StoredData)serializer.Deserialize(stream);
-            stream.Close();
-            return obj;
+            using (Stream stream = File.OpenRead(filename))
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(StoredData));
+                StoredData obj = (StoredData)serializer.Deserialize(stream);
+                return obj;
+            }
         }
     }
 }
