@@ -128,6 +128,7 @@ namespace PlatformerGSM
                         catch (Exception ex)
                         {
                             String err = "An error occured during save: " + ex.Message;
+                            ScreenManager.AddScreen(new MessageBoxScreen(err, false), e.PlayerIndex);
                         }
                     }
                 }
