@@ -67,9 +67,9 @@ namespace PlatformerGSM
                 // Position is offset by the sprite origin and rounded so the box lands on whole
                 // pixels. For example, X 200, origin 32 and localBounds.X 21 give a left edge of
                 // 189.
-                int Lrx = (int)Math.Round(Position.X - sprite.Origin.X)+ localBounds.X;
-                int Lry = (int)Math.Round(Position.Y - sprite.Origin.Y) + localBounds.Y;
-                return new Rectangle(Lrx, Lry, localBounds.Width, localBounds.Height);
+                int left = (int)Math.Round(Position.X - sprite.Origin.X)+ localBounds.X;
+                int top = (int)Math.Round(Position.Y - sprite.Origin.Y) + localBounds.Y;
+                return new Rectangle(left, top, localBounds.Width, localBounds.Height);
             }
         }
 
@@ -143,7 +143,7 @@ namespace PlatformerGSM
 
             //when the enemy is dead, keep reducing the remaining death time
             if (!IsAlive)
-                deathTime -= (float)gameTime.ElapsedGameTime.TotalSeconds;
+                deathTime -= elapsed;
 
             //Only play the groan sound once when the enemy becomes alert
             if (IsAlert)
@@ -170,12 +170,12 @@ namespace PlatformerGSM
             if (waitTime > 0)
             {
                 //Wait for some amount of time
-                waitTime = Math.Max(0.0f, waitTime - (float)gameTime.ElapsedGameTime.TotalSeconds);
+                waitTime = Math.Max(0.0f, waitTime - elapsed);
                 // The clamp to zero makes the turn happen on exactly one frame.
                 if (waitTime <= 0.0f)        //after wait time, turn around
                 {
                     //Then turn around
-                    direction = (FaceDirection)(int)((int)direction * -1);
+                    direction = (FaceDirection)((int)direction * -1);
                 }
             }
             else	// otherwise, move the game along
@@ -205,7 +205,7 @@ namespace PlatformerGSM
                     // turn comes when it ends.
                     if (!IsCliffJumper)
                     {
-                        if ((int)Level.GetCollision(tileX + 1 * (int)direction, tileY) == (int)TileCollision.Passable)
+                        if (Level.GetCollision(tileX + 1 * (int)direction, tileY) == TileCollision.Passable)
                         {
                             waitTime = MaxWaitTime;  // Stop for a moment before turning around
                         }
@@ -214,7 +214,7 @@ namespace PlatformerGSM
                     {
                         // Passable ahead sinks the enemy 1 px this frame. Impassable ahead lifts
                         // it Tile.Height * 1.5 = 48 px in a single frame.
-                        if ((int)Level.GetSuperCollision(tileX + 1 * (int)direction, tileY) == (int)TileCollision.Passable)	// Fall off Cliffs
+                        if (Level.GetSuperCollision(tileX + 1 * (int)direction, tileY) == TileCollision.Passable)	// Fall off Cliffs
                         {
                             newPosition.Y += 1;
                         }
@@ -233,7 +233,7 @@ namespace PlatformerGSM
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
             // Stop running when game is over or time expires
-            bool PointsChecker = false;
+            bool showPoints = false;
 
             // Only true after death, since deathTime starts at deathTimeMax. The points overlay is
             // drawn only in this branch.
@@ -242,7 +242,7 @@ namespace PlatformerGSM
                 sprite.PlayAnimation(dieAnimation);
                 plusPoints.PlayAnimation(pointsAnimation);
 
-                PointsChecker = true;
+                showPoints = true;
             }
             else if (!Level.Player.IsAlive ||       // if player dies OR
                 Level.ReachedExit ||                // player reaches exit OR
@@ -260,7 +260,7 @@ namespace PlatformerGSM
             SpriteEffects flip = (direction > 0) ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
             sprite.Draw(gameTime, spriteBatch, Position, flip, CurrentColor);
 
-            if(PointsChecker)
+            if(showPoints)
                 plusPoints.Draw(gameTime, spriteBatch, Position, SpriteEffects.None, CurrentColor);
         }
 
