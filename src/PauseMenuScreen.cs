@@ -92,9 +92,9 @@ namespace PlatformerGSM
             {
                 if (Guide.IsTrialMode)
                 {
-                    MessageBoxScreen confirmSaveMesssageBox = new MessageBoxScreen("Save disabled in Trial.", false);
+                    MessageBoxScreen confirmSaveMessageBox = new MessageBoxScreen("Save disabled in Trial.", false);
 
-                    ScreenManager.AddScreen(confirmSaveMesssageBox, e.PlayerIndex);
+                    ScreenManager.AddScreen(confirmSaveMessageBox, e.PlayerIndex);
                 }
 
                 else
@@ -102,9 +102,9 @@ namespace PlatformerGSM
                     // The lookup uses the controller that picked the entry, not ControllingPlayer.
                     if (Gamer.SignedInGamers[e.PlayerIndex] == null)
                     {
-                        MessageBoxScreen confirmSaveMesssageBox = new MessageBoxScreen("Signin required for Save.", false);
+                        MessageBoxScreen confirmSaveMessageBox = new MessageBoxScreen("Signin required for Save.", false);
 
-                        ScreenManager.AddScreen(confirmSaveMesssageBox, e.PlayerIndex);
+                        ScreenManager.AddScreen(confirmSaveMessageBox, e.PlayerIndex);
                     }
                     else
                     {
