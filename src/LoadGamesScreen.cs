@@ -15,7 +15,7 @@ namespace PlatformerGSM
     {
         SpriteBatch spriteBatch;
         GraphicsDevice graphicsDevice;
-        Texture2D[] gameSaves = new Texture2D[3];
+        Texture2D[] screenshots = new Texture2D[3];
         string screenshotPath = "";
         int? selectedIndex = null;
 
@@ -70,16 +70,16 @@ namespace PlatformerGSM
 
             if (graphicsDevice == null)
             {
-                graphicsDevice = base.ScreenManager.Game.GraphicsDevice;
+                graphicsDevice = ScreenManager.Game.GraphicsDevice;
             }
 
-            for (int i = 0; i < gameSaves.Length; ++i)
+            for (int i = 0; i < screenshots.Length; ++i)
             {
                 if (File.Exists(screenshotPath + i + ".png"))
                 {
                     using (Stream stream = File.OpenRead(screenshotPath + i + ".png"))
                     {
-                        gameSaves[i] = Texture2D.FromStream(graphicsDevice, stream);
+                        screenshots[i] = Texture2D.FromStream(graphicsDevice, stream);
                     }
                 }
             }
@@ -99,7 +99,7 @@ namespace PlatformerGSM
             for (int i = 0; i < MenuEntries.Count; ++i)
             {
                 // Back is skipped so it can never be treated as a save slot.
-                if (MenuEntries[i].IsSelected == true && MenuEntries[i].Text != "Back")
+                if (MenuEntries[i].IsSelected && MenuEntries[i].Text != "Back")
                 {
                     selectedIndex = i;
                     break;
@@ -116,25 +116,25 @@ namespace PlatformerGSM
             // Slide the screenshot in and out while the screen is transitioning.
             float transitionOffset = (float)Math.Pow(TransitionPosition, 2);
 
-            Vector2 textPosition = new Vector2(600, 325);
+            Vector2 screenshotPosition = new Vector2(600, 325);
 
             // Pretty it up a bit.
             if (ScreenState == ScreenState.TransitionOn)
             {
-                textPosition.X -= transitionOffset * 256;
+                screenshotPosition.X -= transitionOffset * 256;
             }
             else
             {
-                textPosition.X += transitionOffset * 512;
+                screenshotPosition.X += transitionOffset * 512;
             }
 
             if (selectedIndex != null)
             {
                 spriteBatch.Begin();
 
-                if (gameSaves[selectedIndex.Value] != null)
+                if (screenshots[selectedIndex.Value] != null)
                 {
-                    spriteBatch.Draw(gameSaves[selectedIndex.Value], textPosition, Color.White);
+                    spriteBatch.Draw(screenshots[selectedIndex.Value], screenshotPosition, Color.White);
                 }
 
                 spriteBatch.End();
@@ -183,13 +183,13 @@ namespace PlatformerGSM
 
             if (File.Exists(screenshotPath + selectedIndex.Value + ".png"))
             {
-                if (gameSaves[selectedIndex.Value] != null)
+                if (screenshots[selectedIndex.Value] != null)
                 {
                     // The texture is disposed before its reference is dropped so its graphics
                     // resources are released.
-                    gameSaves[selectedIndex.Value].Dispose();
+                    screenshots[selectedIndex.Value].Dispose();
                 }
-                gameSaves[selectedIndex.Value] = null;
+                screenshots[selectedIndex.Value] = null;
 
                 File.Delete(screenshotPath + selectedIndex.Value + ".png");
             }

@@ -108,7 +108,7 @@ namespace PlatformerGSM.Tests
             List<MenuEntry> entries = GameFixture.Field<List<MenuEntry>>(loadGames, "menuEntries");
             Assert.False(entries[0].Enabled);
             Assert.True(entries[1].IsSelected);
-            Texture2D[] screenshots = GameFixture.Field<Texture2D[]>(loadGames, "gameSaves");
+            Texture2D[] screenshots = GameFixture.Field<Texture2D[]>(loadGames, "screenshots");
             Assert.Equal(new[] { false, false, true }, screenshots.Select(t => t != null).ToArray());
 
             loadGames.HandleInput(GameFixture.Press(Keys.Down));
