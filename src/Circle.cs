@@ -23,12 +23,12 @@ namespace PlatformerGSM
         public bool Intersects(Rectangle rectangle)
         {
             // Clamping gives the point of the rectangle nearest the centre, and the squared
-            // distance avoids a square root. Centre (10,10), rect 0..5, radius 8: v = (5,5), 50 <
-            // 64, so true.
-            Vector2 v = new Vector2(MathHelper.Clamp(Center.X, rectangle.Left, rectangle.Right),
-                                    MathHelper.Clamp(Center.Y, rectangle.Top, rectangle.Bottom));
+            // distance avoids a square root. Centre (10,10), rect 0..5, radius 8: closestPoint =
+            // (5,5), 50 < 64, so true.
+            Vector2 closestPoint = new Vector2(MathHelper.Clamp(Center.X, rectangle.Left, rectangle.Right),
+                                               MathHelper.Clamp(Center.Y, rectangle.Top, rectangle.Bottom));
 
-            Vector2 direction = Center - v;     //calculate direction vector
+            Vector2 direction = Center - closestPoint;     //calculate direction vector
             float distanceSquared = direction.LengthSquared();      // our length to check if there is an intersection
 
             // A centre inside or on the rectangle gives zero distance, which also intersects.
