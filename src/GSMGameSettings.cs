@@ -70,8 +70,7 @@ namespace PlatformerGSM
             using (Stream stream = File.OpenRead(filename))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(GSMGameSettings));
-                GSMGameSettings obj = (GSMGameSettings)serializer.Deserialize(stream);
-                return obj;
+                return (GSMGameSettings)serializer.Deserialize(stream);
             }
         }
     }

@@ -203,26 +203,18 @@ namespace PlatformerGSM
 
         private static string[] GetXLevelFiles()
         {
-            String[] levels;
-
-            levels = new String[] {
+            return new String[] {
             "LadderXing","Icy1" , "Icy2", "Leap", "KrisKros", "LadderSymm"
             };
-
-            return levels;
         }
 
         private static string[] GetAZLevelFiles()
         {
-            String[] levels;
-
-            levels = new string[] {
+            return new string[] {
       "EnemyAI","Volcano","_WithEnemies","NinjaHouse","Hole","FirePits","_Fall",
                 "00_Floaters","HiddenCave","_Narrow","Fish",
                 "Cave","Guest_SuperJump","Guest_Rows","_FinalZombiePit",
                 "Tunnel","ExitWalk"};
-
-            return levels;
         }
 
     }

@@ -95,7 +95,6 @@ namespace PlatformerGSM
         public static List<PlayerHighScore> LoadHighScores()
         {
             List<PlayerHighScore> highScoreData = new List<PlayerHighScore>();
-            highScoreData.Clear();
 
             try
             {
@@ -126,7 +125,6 @@ namespace PlatformerGSM
         public static List<PlayerHighScore> LoadDataSafely()
         {
             List<PlayerHighScore> highScoreData = new List<PlayerHighScore>();
-            highScoreData.Clear();
 
             // A missing file throws, and LoadHighScores turns that into the sample list.
             if (Global.SaveDevice.FileExists(Global.containerName, Global.filenameForScores))
@@ -167,7 +165,7 @@ namespace PlatformerGSM
 
             else
             {
-                throw new System.IO.FileNotFoundException("High Scores not found");
+                throw new FileNotFoundException("High Scores not found");
                 
             }
         }

@@ -68,8 +68,7 @@ namespace PlatformerGSM
             using (Stream stream = File.OpenRead(filename))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(StoredData));
-                StoredData obj = (StoredData)serializer.Deserialize(stream);
-                return obj;
+                return (StoredData)serializer.Deserialize(stream);
             }
         }
     }
