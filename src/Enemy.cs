@@ -160,8 +160,8 @@ namespace PlatformerGSM
                 IsGroaning = false;
 
             //Where is going to be the next possible position?
-            float ninjaNextX = Position.X + (localBounds.Width / 2) * (int)direction;        //Lets get the very next x coordinate
-            int tileX = (int)Math.Floor(ninjaNextX / Tile.Width) - (int)direction;           //We need to know the tile we are going to look (this is his foot)
+            float nextX = Position.X + (localBounds.Width / 2) * (int)direction;             //Lets get the very next x coordinate
+            int tileX = (int)Math.Floor(nextX / Tile.Width) - (int)direction;                //We need to know the tile we are going to look (this is his foot)
             // tileY is treated as the floor row. tileY - 1 ahead is the wall check, and tileY
             // ahead is the ground check.
             int tileY = (int)Math.Floor(Position.Y / Tile.Height);                           //The tile he is directly above
